@@ -1,0 +1,8 @@
+/// <summary>
+/// Combinator for joining conditions.
+/// </summary>
+public enum BooleanOperator
+{
+    And,
+    Or
+}
