@@ -202,13 +202,12 @@ namespace InstallerCommon.Ui.Analytics
         }
 
         /// <summary>
-        /// Any result that lets the chain go on counts as success, including None and Reload.
+        /// Any result that lets the chain go on counts as success, including None.
         /// </summary>
         private bool IsOperationSuccessful(Result result)
         {
             if (result == Result.None || result == Result.Ok ||
-                result == Result.Yes || result == Result.Continue ||
-                result == Result.Reload)
+                result == Result.Yes || result == Result.Continue)
             {
                 return true;
             }

@@ -1,9 +1,9 @@
 using InstallerCommon.Ui.Utils;
 using Microsoft.Win32;
 
-namespace InstallerCommon.Ui
+namespace InstallerCommon.Ui.Utils
 {
-	public class PdfExtraDetector
+	public class OldPdfExtraDetector
 	{
 		private const string RegistryPath = @"Software\Quarefen\OfficeSuite";
 		private const string RegistryName = "IsPdfExtra";

@@ -1,0 +1,7 @@
+namespace InstallerCommon.Ui.Localization
+{
+    public interface ILocalizationReader
+    {
+        string Localize(string resourceKey);
+    }
+}
