@@ -152,10 +152,10 @@ namespace OfficeSuiteSetupApp.Ui
         // This is read before NavigatedFrom is overwritten below.
         switch (MainWindow.NavigatedFrom)
         {
-          case InstallerCommon.Ui.Enums.InstallatorPage.Options:
+          case InstallerCommon.Ui.Enums.InstallatorPage.OptionsPage:
             window.GoToState("OptionsToWelcome", false);
             break;
-          case InstallerCommon.Ui.Enums.InstallatorPage.Splash:
+          case InstallerCommon.Ui.Enums.InstallatorPage.SplashScreen:
             window.GoToState("SplashToWelcome", false);
             break;
           // Any other origin, including the initial value, uses the splash transition.
@@ -166,7 +166,7 @@ namespace OfficeSuiteSetupApp.Ui
       }
 
       // This is set after the switch so the next page sees Welcome as its origin.
-      MainWindow.NavigatedFrom = InstallerCommon.Ui.Enums.InstallatorPage.Welcome;
+      MainWindow.NavigatedFrom = InstallerCommon.Ui.Enums.InstallatorPage.InstallWelcomePage;
       return true;
     }
   }

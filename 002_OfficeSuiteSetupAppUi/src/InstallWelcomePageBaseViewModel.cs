@@ -46,8 +46,8 @@ namespace OfficeSuiteSetupApp.Ui
             {
                 // Installer data is written to bundle variables before LaunchInstallation, so they
                 // are set when installation starts.
-                await new InstallerDataToBundle(this.Model.Logger, InstallerConfiguration.InstallerDataUrl)
-                          .Write((name, value) => this.WriteVariableToBundle(name, value, false));
+                await new InstallerDataToBundle(this.Model.Logger, new Analytics.OfficeSuiteInstallerAnalytics(), InstallerConstants.OfficeSuiteWebDataProdUrl, InstallerConstants.OfficeSuiteWebDataTestUrl)
+                          .Write(this.ReadVariableFromBundle, (name, value) => this.WriteVariableToBundle(name, value, false));
                 this.LaunchInstallation();
 
                 return;

@@ -7,6 +7,7 @@ using System.Windows.Input;
 using Xeam.Base.MVVM;
 using Xeam.Base.UI;
 using Xeam.VisualInstaller;
+using OfficeSuiteSetupApp.Ui.Utils;
 
 namespace OfficeSuiteSetupApp.Ui
 {

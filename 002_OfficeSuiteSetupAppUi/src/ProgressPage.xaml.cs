@@ -8,6 +8,7 @@ namespace OfficeSuiteSetupApp.Ui
     using System.Windows.Controls;
     using InstallerCommon.Ui.Enums;
     using Xeam.VisualInstaller;
+    using Status = Xeam.VisualInstaller.Status;
 
     /// <summary>
     /// Interaction logic for ProgressPage.xaml
@@ -114,7 +115,7 @@ namespace OfficeSuiteSetupApp.Ui
                 // transition state.
                 switch (MainWindow.NavigatedFrom)
                 {
-                    case InstallatorPage.License:
+                    case InstallatorPage.OptionsPage:
                         mainWindow.GoToState("OptionsToProgress", false);
                         break;
                     case InstallatorPage.RunningDocuments:
@@ -126,7 +127,7 @@ namespace OfficeSuiteSetupApp.Ui
                         }
 
                         break;
-                    case InstallatorPage.Welcome:
+                    case InstallatorPage.InstallWelcomePage:
                         mainWindow.GoToState("WelcomeToProgress", false);
                         break;
                 }

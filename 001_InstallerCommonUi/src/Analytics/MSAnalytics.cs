@@ -121,7 +121,7 @@ namespace InstallerCommon.Ui.Analytics
         /// Referrer and A/B group are appended to every event. If the caller's dictionary already
         /// holds those keys, Add throws here, outside the swallowing wrapper.
         /// </summary>
-        public static void TrackEvent(string action, string category, Dictionary<Dimension, string> custom = null, string label = null, int? value = null, bool nonInteraction = false)
+        public static void TrackEvent(string action, string category = CATEGORY_APP_INSTALLER, Dictionary<Dimension, string> custom = null, string label = null, int? value = null, bool nonInteraction = false)
         {
             AddReferrer(ref custom);
             AddAbTestGroup(ref custom);
