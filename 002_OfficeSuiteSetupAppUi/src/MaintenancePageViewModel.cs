@@ -1,4 +1,5 @@
 using InstallerCommon.Ui.Analytics;
+using InstallerCommon.Ui.Dialogs;
 using InstallerCommon.Ui.Enums;
 
 namespace OfficeSuiteSetupApp.Ui
@@ -7,6 +8,7 @@ namespace OfficeSuiteSetupApp.Ui
     using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
     using Xeam.Base.MVVM;
     using Xeam.VisualInstaller;
+    using Status = Xeam.VisualInstaller.Status;
 
     /// <inheritdoc />
     internal class MaintenancePageViewModel : MaintenanceWelcomePageViewModel
@@ -39,7 +41,8 @@ namespace OfficeSuiteSetupApp.Ui
 
         private void Uninstall()
         {
-            this.UninstallCore();
+            // The subscription dialog, when the user's setting asks for it, continues the uninstall.
+            new SubscriptionInfoDialogPresenter(Constants.OfficeSuite, "com.quarefen.windows", this.UninstallCore, this.LocalizationReader, this.Model.Logger).PresentOrContinue();
         }
 
         private void UninstallCore()

@@ -52,7 +52,7 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
                 "AppInstaller",
                 new Dictionary<Dimension, string>
                 {
-                    { Dimension.AppName, moduleName }
+                    { Dimension.MODULE, moduleName }
                 }
             );
         }
@@ -69,6 +69,16 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
         public static void TrackClickOnSettingsIcon()
         {
             MSAnalytics.TrackEvent("ClickOnSettings");
+        }
+
+        public static void TrackInstallOfficeSuiteOverPdf()
+        {
+            MSAnalytics.TrackEvent("InstallOfficeSuiteOverPdfExtra");
+        }
+
+        public static void TrackNewerVersionAvailable()
+        {
+            MSAnalytics.TrackEvent("PdfExtraNewerVersionAvailable");
         }
 
         public static void TrackDownloadButtonClicked()
@@ -102,7 +112,7 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
                 "AppInstaller",
                 new Dictionary<Dimension, string>
                 {
-                    { Dimension.InstallationError, errorCode }
+                    { Dimension.ERROR_CODE, errorCode }
                 }
             );
         }
@@ -122,7 +132,7 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
                 "AppInstaller",
                 new Dictionary<Dimension, string>
                 {
-                    {Dimension.LifetimeInDays, lifetimeInDays.ToString()}
+                    {Dimension.NUM_DAYS, lifetimeInDays.ToString()}
                 }
             );
         }

@@ -19,8 +19,8 @@ namespace Xeam.Base.UI
     }
 
     /// <summary>
-    /// A window drawn by the framework: a title bar with minimize and close buttons above the content,
-    /// and one visual state for each transition the pages ask for.
+    /// A window drawn by the framework: a title bar with the title and the minimize and close buttons
+    /// above the content, and one visual state for each transition the pages ask for.
     /// </summary>
     public class ThemedDialog : Window
     {
@@ -37,6 +37,7 @@ namespace Xeam.Base.UI
             string.Concat(System.Array.ConvertAll(PageStates, state => "<VisualState x:Name=\"" + state + "\" />")) +
             "</VisualStateGroup></VisualStateManager.VisualStateGroups>" +
             "<Grid.RowDefinitions><RowDefinition Height=\"Auto\" /><RowDefinition /></Grid.RowDefinitions>" +
+            "<TextBlock Text=\"{TemplateBinding Title}\" Margin=\"8,4\" />" +
             "<StackPanel Orientation=\"Horizontal\" HorizontalAlignment=\"Right\">" +
             "<Button x:Name=\"PART_MinimizeButton\" Content=\"_\" Width=\"32\" /><Button x:Name=\"PART_CloseButton\" Content=\"X\" Width=\"32\" />" +
             "</StackPanel>" +

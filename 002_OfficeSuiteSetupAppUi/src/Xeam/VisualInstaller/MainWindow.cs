@@ -27,6 +27,7 @@ namespace Xeam.VisualInstaller
 
     using OfficeSuite.TagManager.GoogleAnalytics;
     using OfficeSuiteSetupApp.Ui;
+    using OfficeSuiteSetupApp.Ui.Utils;
     using InstallerCommon.Ui;
 
     /// <summary>
@@ -70,6 +71,10 @@ namespace Xeam.VisualInstaller
         /// </summary>
         public bool IsOldVersionInstalled { get; private set; }
         public bool IsMajorUpgrade { get; private set; }
+        /// <summary>
+        /// Set when the window sets itself up; the PDF Extra pages read it to decide whether they show.
+        /// </summary>
+        public bool IsPdfExtraInstalled { get; private set; }
 
         public DateTime InstallDateTime { get; private set; }
         /// <summary>
@@ -361,7 +366,15 @@ namespace Xeam.VisualInstaller
 
                 if (mainVm != null)
                 {
-                    mainVm.ReadVariableFromBundle("BUILDTYPE");
+                    // Production builds report to the production accounts, the others to the test accounts.
+                    var isProduction = BuildChecker.IsProduction(mainVm.ReadVariableFromBundle("BUILDTYPE"));
+                    MSAnalytics.Setup(
+                        mainVm.Model.Logger,
+                        isProduction ? Constants.OfficeSuiteMsAnalyticsProductionAccountId : Constants.OfficeSuiteMsAnalyticsTestAccountId,
+                        isProduction ? Constants.OfficeSuiteMsAnalyticsProductionAppName : Constants.OfficeSuiteMsAnalyticsTestAppName,
+                        isProduction ? Constants.OfficeSuiteWebAnalyticsProductionAccountId : Constants.OfficeSuiteWebAnalyticsTestAccountId,
+                        isProduction ? Constants.OfficeSuiteWebAnalyticsProductionAppName : Constants.OfficeSuiteWebAnalyticsTestAppName);
+                    MSAnalytics.Init(new ReferrerProvider().GetReferrer(), null, null);
 
                     // Notifies about new DetectRelatedMsiPackage. This event is only fired when related packages are detected;
                     // it will not be fired if there are no related packages.
@@ -425,6 +438,8 @@ namespace Xeam.VisualInstaller
                     IsDotNetVersionLessThan48 = new DotNetVersion48Detector().IsDotNetVersionLessThan48();
 
                     InstallDateTime = new InstallDateTimeReader().GetInstallDateTime();
+
+                    IsPdfExtraInstalled = new OldPdfExtraDetector().Detect();
                 }
             }
 
