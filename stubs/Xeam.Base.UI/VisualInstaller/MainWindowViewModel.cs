@@ -75,11 +75,13 @@ namespace Xeam.VisualInstaller
         public FrameworkElement CurrentPage => PageStateMachine.CurrentPage?.Page;
 
         /// <summary>
-        /// Every write takes effect; the framework's overwrite flag has no meaning for a dictionary.
+        /// Every write takes effect and is logged; the framework's overwrite flag has no meaning for
+        /// a dictionary.
         /// </summary>
         public void WriteVariableToBundle(string name, string value, bool overwrite = true)
         {
             variables[name] = value;
+            Model.Logger.Log($"Setting bundle variable {name} to '{value}'");
         }
 
         public string ReadVariableFromBundle(string name)
