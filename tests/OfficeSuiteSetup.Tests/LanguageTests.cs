@@ -1,0 +1,55 @@
+using InstallerCommon.Ui.Localization;
+using Microsoft.Win32;
+using Xunit;
+
+namespace OfficeSuiteSetup.Tests
+{
+    public class LanguageTests
+    {
+        private const string Product = "OfficeSuiteSetupTests";
+        private const string ProductKey = @"Software\Quarefen\" + Product;
+
+        [Fact]
+        public void SetLanguageChoosesTheStoredLanguagePassesItToTheBundleAndShowsTheStringsInIt()
+        {
+            using (new RegistryValues().Set(RegistryHive.CurrentUser, ProductKey, "INSTALLERLANGUAGE", "de"))
+            {
+                var mainViewModel = TestHost.CreateMainViewModel();
+
+                var language = new LanguageManager(mainViewModel.Model, mainViewModel, Product).SetLanguage();
+
+                Assert.Equal("de-DE", language.CultureName);
+                Assert.Equal("de-DE", mainViewModel.ReadVariableFromBundle("INSTALLERLANGUAGE"));
+                Assert.Equal("1", mainViewModel.ReadVariableFromBundle("SHOULDUSEINSTALLERLANGUAGE"));
+                Assert.Equal("de-DE", mainViewModel.LocalizationReader.Culture.Name);
+            }
+        }
+
+        [Theory]
+        [InlineData("PT", "pt-BR")]
+        [InlineData("pt-PT", "pt-PT")]
+        [InlineData("ko", "en-US")]
+        public void StoredCodeMapsToOneOfTheOfferedLanguages(string stored, string expected)
+        {
+            using (new RegistryValues().Set(RegistryHive.CurrentUser, ProductKey, "INSTALLERLANGUAGE", stored))
+            {
+                Assert.Equal(expected, new LanguageProvider(Product).GetLanguageOrDefault().CultureName);
+            }
+        }
+
+        [Fact]
+        public void LanguageWrittenToTheRegistryIsReadBack()
+        {
+            using (new RegistryValues().Set(RegistryHive.CurrentUser, ProductKey, "INSTALLERLANGUAGE", " "))
+            {
+                var store = new LanguageRegistryStore(Product);
+                Assert.False(store.TryReadLanguage(out _));
+
+                store.WriteLanguageToRegistry("fr-FR");
+
+                Assert.True(store.TryReadLanguage(out var language));
+                Assert.Equal("fr-FR", language);
+            }
+        }
+    }
+}
