@@ -1,6 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Reflection;
+using System.Threading;
 using InstallerCommon.Ui.Analytics;
+using InstallerCommon.Ui.Utils;
+using Newtonsoft.Json.Linq;
+using OfficeSuite.TagManager.GoogleAnalytics;
 using OfficeSuiteSetupApp.Ui.Analytics;
 using Xeam.VisualInstaller.Status;
 using Xunit;
@@ -58,6 +64,33 @@ namespace OfficeSuiteSetup.Tests
             Assert.Equal("Installer Time Measurement", hit["ec"]);
             Assert.Equal("~ 3 second(s)", hit["el"]);
             Assert.Equal("3", hit["ev"]);
+        }
+
+        [Fact]
+        public void GA4EventIsPostedWithTheSetupsParametersAndTheClientIdOfTheBundle()
+        {
+            using (var server = new LocalServer(path => (204, string.Empty)))
+            {
+                InstallerConfiguration.GA4CollectUrl = server.Url + "mp/collect?measurement_id={0}&api_secret={1}";
+                var mainViewModel = TestHost.CreateMainViewModel();
+                new GA4Initializer("OfficeSuite", "OS-Windows-Wpf", "com.quarefen.windows", ("10.1.0.0", "1"), (name, value) => mainViewModel.WriteVariableToBundle(name, value, false), new GoogleAnalyticsConfiguration("G-1", "secret"), mainViewModel.Model.Logger)
+                    .InitAsync().Wait();
+
+                MSGA4Analytics.TrackEvent("installer_started", new Dictionary<string, object> { { "installation_type", "uninstall" } });
+
+                var waited = Stopwatch.StartNew();
+                while (server.Bodies.Count == 0 && waited.Elapsed < TimeSpan.FromSeconds(10))
+                {
+                    Thread.Sleep(20);
+                }
+
+                Assert.Equal("/mp/collect?measurement_id=G-1&api_secret=secret", server.Requests[0]);
+                var request = JObject.Parse(server.Bodies[0]);
+                Assert.Equal(mainViewModel.ReadVariableFromBundle("GA4CLIENTID"), (string)request["client_id"]);
+                Assert.Equal("installer_started", (string)request["events"][0]["name"]);
+                Assert.Equal("uninstall", (string)request["events"][0]["params"]["installation_type"]);
+                Assert.Equal("OfficeSuite", (string)request["events"][0]["params"]["product"]);
+            }
         }
     }
 }

@@ -109,7 +109,7 @@ namespace OfficeSuiteSetup.Tests
 
     /// <summary>
     /// An HTTP server on 127.0.0.1 that answers every request with the status and body the test
-    /// gives for its path, and records the paths asked for.
+    /// gives for its path, and records the paths asked for and the bodies sent.
     /// </summary>
     internal sealed class LocalServer : IDisposable
     {
@@ -129,6 +129,8 @@ namespace OfficeSuiteSetup.Tests
         public string Url { get; }
 
         public List<string> Requests { get; } = new List<string>();
+
+        public List<string> Bodies { get; } = new List<string>();
 
         public void Dispose()
         {
@@ -152,6 +154,7 @@ namespace OfficeSuiteSetup.Tests
                 lock (Requests)
                 {
                     Requests.Add(context.Request.Url.PathAndQuery);
+                    Bodies.Add(new StreamReader(context.Request.InputStream).ReadToEnd());
                 }
 
                 var (status, body) = respond(context.Request.Url.AbsolutePath);
