@@ -27,8 +27,8 @@ namespace OfficeSuiteSetup.Start
         };
 
         /// <summary>
-        /// "/maintenance" starts the setup as for an installed suite; "NAME=value" arguments are
-        /// bundle variables, e.g. BUILDTYPE=Test.
+        /// "/maintenance" starts the setup as for an installed suite; "NAME=value" arguments become
+        /// bundle variables when the main window sets itself up.
         /// </summary>
         [STAThread]
         public static void Main(string[] args)
