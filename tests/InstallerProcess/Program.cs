@@ -1,11 +1,8 @@
-using System;
-using System.IO;
 using CSharpAnalytics;
 using InstallerCommon.Ui;
 using InstallerCommon.Ui.Analytics;
 using OfficeSuiteSetupApp.Ui.Analytics;
 using Xeam.VisualInstaller;
-using Xeam.VisualInstaller.Localization;
 using Xeam.VisualInstaller.Utilities;
 
 namespace InstallerProcess
@@ -29,7 +26,7 @@ namespace InstallerProcess
                 null,
                 new HostBootstrapper(),
                 new Model(logger),
-                new LocalizationReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Strings")),
+                null,
                 new IBootstrapperPage[0]);
             new CommandLineParser().WriteToBundle(mainViewModel);
             MSAnalytics.Setup(logger, "UA-MS", "Setup", "UA-WEB", "SetupWeb");
