@@ -6,6 +6,7 @@ using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using System.Windows;
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Xeam.VisualInstaller;
 using Xeam.VisualInstaller.Localization;
 using Xeam.VisualInstaller.Status;
@@ -47,7 +48,20 @@ namespace OfficeSuiteSetup.Start
             mainViewModel.InstallationMode = maintenance ? InstallationMode.Repair : InstallationMode.Install;
             mainViewModel.WriteVariableToBundle("InstallFolder", Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), "OfficeSuite"));
 
+            // What Burn reads from the bundle: how it was launched and the suite's package.
+            mainViewModel.StatusInfo.BurnAction = maintenance ? LaunchAction.Modify : LaunchAction.Install;
+            var package = new Package
+            {
+                PackageId = "OfficeSuitePackage",
+                DisplayName = "OfficeSuite",
+                InitialState = maintenance ? PackageState.Present : PackageState.Absent,
+                PackageSize = 350UL * 1024 * 1024,
+            };
+            package.RequiredInstallSize.TotalMaxSize = 900UL * 1024 * 1024;
+            mainViewModel.StatusInfo.Packages.Add(package);
+
             mainWindow.Window.DataContext = mainViewModel;
+            mainViewModel.Detect();
             mainViewModel.PageStateMachine.SetPage("SplashPage", "Normal");
             application.Run(mainWindow.Window);
         }

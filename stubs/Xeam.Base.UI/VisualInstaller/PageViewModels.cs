@@ -200,12 +200,29 @@ namespace Xeam.VisualInstaller
         }
     }
 
+    /// <summary>
+    /// Follows the apply: the package being executed and the overall percentage. Closing requests
+    /// the cancel, then closes the window, which asks the user to confirm.
+    /// </summary>
     public class ProgressPageViewModel : PageViewModelBase
     {
         public ProgressPageViewModel(MainWindowViewModel mainWindowViewModel)
             : base(mainWindowViewModel)
         {
+            Bootstrapper.ExecutePackageBegin += (sender, e) => PackageName = MainWindowViewModel.StatusInfo.GetPackageById(e.PackageId)?.DisplayName ?? e.PackageId;
+            Bootstrapper.ExecuteProgress += (sender, e) =>
+            {
+                PackageProgress = e.ProgressPercentage;
+                Progress = e.OverallPercentage;
+            };
+            CloseCommand = new RelayCommand(param =>
+            {
+                MainWindowViewModel.RequestCancel(false);
+                MainWindowViewModel.MainWindow.Close();
+            });
         }
+
+        public ICommand CloseCommand { get; }
 
         public BootstrapperApplication Bootstrapper => MainWindowViewModel.Bootstrapper;
 
