@@ -18,6 +18,8 @@ namespace OfficeSuiteSetupApp.Ui
             Title = "Options";
         }
 
+        public string LicenseText => LocalizationReader.GetString("EULAPage_LicenseText");
+
         /// <summary>
         /// Passes a null main view model to the base constructor.
         /// </summary>

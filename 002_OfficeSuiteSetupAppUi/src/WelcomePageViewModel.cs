@@ -2,15 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Windows.Input;
 using InstallerCommon.Ui.Localization;
 using OfficeSuiteSetupApp.Ui.Analytics;
+using Xeam.Base.MVVM;
 using Xeam.VisualInstaller;
 
 namespace OfficeSuiteSetupApp.Ui
 {
     /// <summary>
-    /// The install welcome page: the licence to accept, the installer's language and the install
-    /// command.
+    /// The install welcome page: the licence to read and accept, the installer's language and the
+    /// install command.
     /// </summary>
     public class WelcomePageViewModel : InstallWelcomePageBaseViewModel
     {
@@ -30,8 +32,7 @@ namespace OfficeSuiteSetupApp.Ui
         public IEnumerable<LanguageInfo> Languages { get; }
 
         /// <summary>
-        /// The language picked in the list: it is stored for the next run, passed to the bundle and
-        /// shown at once.
+        /// The language picked in the list: it is passed to the bundle and shown at once.
         /// </summary>
         public LanguageInfo SelectedLanguage
         {
@@ -43,7 +44,6 @@ namespace OfficeSuiteSetupApp.Ui
             set
             {
                 var languageStore = new LanguageRegistryStore(Constants.OfficeSuite);
-                languageStore.WriteLanguageToRegistry(value.CultureName);
                 languageStore.WriteLanguageToBundle(value.CultureName, MainWindowViewModel);
                 LocalizationReader.Culture = new CultureInfo(value.CultureName);
                 OfficeSuiteInstallerAnalytics.TrackInstallerLanguageChange(value.CultureName);
@@ -51,6 +51,17 @@ namespace OfficeSuiteSetupApp.Ui
                 InitStrings();
                 LanguageChanged?.Invoke(this, EventArgs.Empty);
             }
+        }
+
+        /// <summary>
+        /// Shows the licence on the EULA page, whose back button returns here.
+        /// </summary>
+        public ICommand ShowEulaCommand => new RelayCommand(param => MainWindowViewModel.PageStateMachine.SetPage("EULAPage", "Normal"));
+
+        public string LicenseLinkText
+        {
+            get { return GetValue(() => LicenseLinkText); }
+            set { SetValue(() => LicenseLinkText, value); }
         }
 
         public bool AcceptLicenseChecked
@@ -93,6 +104,7 @@ namespace OfficeSuiteSetupApp.Ui
         {
             Title = LocalizationReader.GetString("WelcomePage_Title");
             AcceptLicenseText = LocalizationReader.GetString("WelcomePage_AcceptLicense");
+            LicenseLinkText = LocalizationReader.GetString("WelcomePage_LicenseLink");
             InstallButtonText = LocalizationReader.GetString("WelcomePage_InstallButton");
         }
     }

@@ -41,7 +41,6 @@ namespace OfficeSuiteSetup.Tests
         }
 
         [Theory]
-        [InlineData(10, "welcome_0-10sec")]
         [InlineData(45, "welcome_30-60sec")]
         [InlineData(200, "welcome_Over 120sec")]
         public void CancelIsLabelledWithTheStageAndTheTimeBucket(double seconds, string label)

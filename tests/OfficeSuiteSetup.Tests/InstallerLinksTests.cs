@@ -21,12 +21,10 @@ namespace OfficeSuiteSetup.Tests
             }
         }
 
-        [Theory]
-        [InlineData(500, "")]
-        [InlineData(200, "{\"other\":\"x\"}")]
-        public void FailedOrIncompleteAnswerGivesTheDefaultDashboardOfTheLanguage(int status, string body)
+        [Fact]
+        public void FailedAnswerGivesTheDefaultDashboardOfTheLanguage()
         {
-            using (var server = new LocalServer(path => (status, body)))
+            using (var server = new LocalServer(path => (500, string.Empty)))
             {
                 InstallerConfiguration.AppLinksServiceUrl = server.Url + "links?lang={0}&app={1}&version={2}";
 

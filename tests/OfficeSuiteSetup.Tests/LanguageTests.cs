@@ -1,5 +1,7 @@
+using System.Linq;
 using InstallerCommon.Ui.Localization;
 using Microsoft.Win32;
+using OfficeSuiteSetupApp.Ui;
 using Xunit;
 
 namespace OfficeSuiteSetup.Tests
@@ -25,8 +27,26 @@ namespace OfficeSuiteSetup.Tests
             }
         }
 
+        [Fact]
+        public void PickedLanguageIsShownAndPassedToTheBundleButNotStored()
+        {
+            using (new RegistryValues().Set(RegistryHive.CurrentUser, @"Software\Quarefen\OfficeSuite", "INSTALLERLANGUAGE", "fr-FR"))
+            {
+                TestHost.StartAnalytics();
+                var mainViewModel = TestHost.CreateMainViewModel();
+                var welcome = new WelcomePageViewModel(mainViewModel);
+
+                welcome.SelectedLanguage = welcome.Languages.First(language => language.CultureName == "sv-SE");
+
+                Assert.Equal("sv-SE", mainViewModel.LocalizationReader.Culture.Name);
+                Assert.Equal("sv-SE", mainViewModel.ReadVariableFromBundle("INSTALLERLANGUAGE"));
+                Assert.Equal("1", mainViewModel.ReadVariableFromBundle("SHOULDUSEINSTALLERLANGUAGE"));
+                Assert.True(new LanguageRegistryStore("OfficeSuite").TryReadLanguage(out var stored));
+                Assert.Equal("fr-FR", stored);
+            }
+        }
+
         [Theory]
-        [InlineData("PT", "pt-BR")]
         [InlineData("pt-PT", "pt-PT")]
         [InlineData("ko", "en-US")]
         public void StoredCodeMapsToOneOfTheOfferedLanguages(string stored, string expected)

@@ -42,7 +42,7 @@ namespace Xeam.VisualInstaller.Utilities
 namespace Xeam.VisualInstaller.Utilities.Export
 {
     /// <summary>
-    /// The framework's export helpers: 2:OptionsPageViewModel.cs imports this namespace and uses none
+    /// The framework's export helpers: OptionsPageViewModel.cs imports this namespace and uses none
     /// of them.
     /// </summary>
     internal static class ExportHelpers
