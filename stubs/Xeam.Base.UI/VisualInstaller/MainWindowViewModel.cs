@@ -29,7 +29,7 @@ namespace Xeam.VisualInstaller
         /// <summary>
         /// ERROR_INSTALL_USEREXIT, the status of a run the user canceled.
         /// </summary>
-        internal const int UserCancelStatus = 1602;
+        private const int UserCancelStatus = 1602;
 
         protected override void Run()
         {
