@@ -49,6 +49,7 @@ namespace OfficeSuiteSetup.Tests
         [Theory]
         [InlineData("pt-PT", "pt-PT")]
         [InlineData("ko", "en-US")]
+        [InlineData("zh", "zh-CN")]
         public void StoredCodeMapsToOneOfTheOfferedLanguages(string stored, string expected)
         {
             using (new RegistryValues().Set(RegistryHive.CurrentUser, ProductKey, "INSTALLERLANGUAGE", stored))

@@ -174,6 +174,7 @@ namespace InstallerCommon.Ui.Localization {
                 { "TH", "th-TH" },
                 { "JA", "ja-JP" },
                 { "HI", "hi-IN" },
+                { "ZH", "zh-CN" },
                 { "ZH_CN", "zh-CN" },
                 { "HE", "he-IL" },
                 { "AR", "ar-EG" }
