@@ -64,7 +64,7 @@ namespace OfficeSuiteSetupApp.Ui
         {
             try
             {
-                return InstallPathHelper.IsRequiredSizeOverlowed(
+                return InstallPathHelper.IsRequiredSizeOverflowed(
                     OptionsPageViewModel.InstallPath,
                     OptionsPageViewModel.PackageSize);
             }

@@ -318,12 +318,12 @@ namespace OfficeSuiteSetupApp.Ui
         /// </summary>
         private bool ValidatePathsInternal()
         {
-            DiskSpaceCalculator diskspacecalculator = new DiskSpaceCalculator(MainWindowViewModel);
+            DiskSpaceCalculator diskSpaceCalculator = new DiskSpaceCalculator(MainWindowViewModel);
 
             var systemDir = Environment.GetFolderPath(Environment.SpecialFolder.System);
 
             if (Model.Configuration.UI.Pages.InstallWelcome.ShowInstallDirSelection &&
-                !diskspacecalculator.Validate(InstallDir, systemDir, systemDir, systemDir, systemDir))
+                !diskSpaceCalculator.Validate(InstallDir, systemDir, systemDir, systemDir, systemDir))
             {
                 isDriveSpaceOverflow = false;
                 return false;
@@ -331,7 +331,7 @@ namespace OfficeSuiteSetupApp.Ui
 
             try
             {
-                isDriveSpaceOverflow = InstallPathHelper.IsRequiredSizeOverlowed(InstallDir, PackageSize);
+                isDriveSpaceOverflow = InstallPathHelper.IsRequiredSizeOverflowed(InstallDir, PackageSize);
                 return !isDriveSpaceOverflow;
             }
             catch (System.Exception ex)

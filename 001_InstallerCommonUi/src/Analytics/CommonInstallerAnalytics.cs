@@ -98,7 +98,7 @@ namespace InstallerCommon.Ui.Analytics
         private static string GetTimeLabel(double seconds)
         {
             var interval = InstallProgressCancelledIntervals.FirstOrDefault(
-                interval1 => interval1.Min <= seconds && seconds <= interval1.Max);
+                candidate => candidate.Min <= seconds && seconds <= candidate.Max);
 
             // No bucket matches negative or NaN input, and the default struct is (0,0); the label
             // then falls back to "<s>-<s>sec" using the raw value.
@@ -126,9 +126,9 @@ namespace InstallerCommon.Ui.Analytics
         /// </summary>
         private static void TrackTimeForAction(string action, double seconds)
         {
-            var seconds1 = (int)Math.Round(seconds, MidpointRounding.AwayFromZero);
-            var label = string.Format("~ {0} second(s)", seconds1);
-            MSAnalytics.TrackEvent(action, MSAnalytics.CATEGORY_TIME_MEASUREMENT, null, label, seconds1);
+            var wholeSeconds = (int)Math.Round(seconds, MidpointRounding.AwayFromZero);
+            var label = string.Format("~ {0} second(s)", wholeSeconds);
+            MSAnalytics.TrackEvent(action, MSAnalytics.CATEGORY_TIME_MEASUREMENT, null, label, wholeSeconds);
         }
     }
 

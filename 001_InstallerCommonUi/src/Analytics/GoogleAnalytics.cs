@@ -47,7 +47,7 @@ namespace InstallerCommon.Ui.Analytics
         {
             try
             {
-                SetCustomDimensons(custom);
+                SetCustomDimensions(custom);
                 wpfAutoMeasurement.Client.TrackEvent(action, category, label, value, nonInteraction);
             }
             catch
@@ -59,7 +59,7 @@ namespace InstallerCommon.Ui.Analytics
         /// Dimensions are set on the shared client before the event is sent. The string builder
         /// output is never used.
         /// </summary>
-        private void SetCustomDimensons<T>(Dictionary<T, string> custom) where T : Enum
+        private void SetCustomDimensions<T>(Dictionary<T, string> custom) where T : Enum
         {
             if (custom != null)
             {

@@ -7,7 +7,7 @@ namespace InstallerCommon.Ui.Dialogs {
         /// </summary>
         public static Xeam.Base.UI.DialogResult Show(MainWindowViewModel mainVm) {
             var loc = mainVm.LocalizationReader;
-            var loc2 = new Xeam.Base.UI.MessageBox.LocalizationStrings(
+            var localizationStrings = new Xeam.Base.UI.MessageBox.LocalizationStrings(
                 loc.GetString("MsgBox_Ok"),
                 loc.GetString("MsgBox_Cancel"),
                 loc.GetString("MsgBox_Abort"),
@@ -22,7 +22,7 @@ namespace InstallerCommon.Ui.Dialogs {
                 mainVm.Theme, mainVm.Model.ThemeBase,
                 mainVm.Model.AccentColor,
                 mainVm.Model.AccentContrastColor,
-                loc2,
+                localizationStrings,
                 mainVm.MainWindow.Style, mainVm.MainWindow.Resources);
             return result;
         }

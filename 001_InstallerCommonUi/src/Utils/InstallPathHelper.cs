@@ -8,7 +8,7 @@ namespace InstallerCommon.Ui.Utils
         /// True when the drive of the path has less free space than size bytes. Throws when the path
         /// names no drive.
         /// </summary>
-        public static bool IsRequiredSizeOverlowed(string path, ulong size)
+        public static bool IsRequiredSizeOverflowed(string path, ulong size)
         {
             var drive = new DriveInfo(Path.GetPathRoot(path));
             return (ulong)drive.AvailableFreeSpace < size;

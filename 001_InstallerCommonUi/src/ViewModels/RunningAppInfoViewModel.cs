@@ -22,12 +22,12 @@ namespace InstallerCommon.Ui.ViewModels
         private readonly ImageSource appIcon;
 
         /// <summary>
-        /// Each instance removes itself from the shared collection c when its process exits.
+        /// Each instance removes itself from the shared collection when its process exits.
         /// </summary>
-        public RunningAppInfoViewModel(Process p, ObservableCollection<RunningAppInfoViewModel> c, Logger logger, string installPath)
+        public RunningAppInfoViewModel(Process process, ObservableCollection<RunningAppInfoViewModel> collection, Logger logger, string installPath)
         {
-            this.process = p;
-            this.collection = c;
+            this.process = process;
+            this.collection = collection;
             this.logger = logger;
 
             logger.Log("Process " + process.Id + " is running");
@@ -36,7 +36,7 @@ namespace InstallerCommon.Ui.ViewModels
             // An icon failure is logged and leaves AppIcon null. Construction continues.
             this.TryGetProcessIcon(process, out this.appIcon, installPath);
 
-            process.Exited += this.P_Exited;
+            process.Exited += this.Process_Exited;
             process.EnableRaisingEvents = true;
         }
 
@@ -57,13 +57,13 @@ namespace InstallerCommon.Ui.ViewModels
             this.logger.Log(this.AppName + " has exited.");
         }
 
-        private void P_Exited(object sender, EventArgs e)
+        private void Process_Exited(object sender, EventArgs e)
         {
             this.logger.Log($"Received exit event for {this.AppName} with pid {this.process.Id}.");
 
             // Exited is raised once. Unsubscribing drops the process's reference to this view
             // model.
-            this.process.Exited -= this.P_Exited;
+            this.process.Exited -= this.Process_Exited;
 
             // Exited is raised off the UI thread, so removal is queued to the dispatcher. The log
             // line below runs before the removal happens.
@@ -133,8 +133,7 @@ namespace InstallerCommon.Ui.ViewModels
                 using (var icon = System.Drawing.Icon.ExtractAssociatedIcon(Path.Combine(installPath, processFileName)))
                 {
                     // Int32Rect.Empty takes the whole icon.
-                    ImageSource img = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                    appIcon = img;
+                    appIcon = Imaging.CreateBitmapSourceFromHIcon(icon.Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
                     return true;
                 }
             }

@@ -44,7 +44,7 @@ namespace Xeam.VisualInstaller
         /// <summary>
         /// Package id handed to PhasesMeasure so the analytics time the actions of this package.
         /// </summary>
-        private const string OfficeSuiteSPackageId = "OfficeSuitePackage";
+        private const string OfficeSuitePackageId = "OfficeSuitePackage";
 
         /// <summary>
         /// Runs once, before the first MainWindow exists, so the AppContext switch is set before
@@ -388,10 +388,10 @@ namespace Xeam.VisualInstaller
                     mainVm.Bootstrapper.DetectComplete += Bootstrapper_DetectComplete;
 
                     // Track package action duration
-                    var phaseNameMeasure = new PhasesMeasure(mainVm, OfficeSuiteSPackageId);
+                    var phasesMeasure = new PhasesMeasure(mainVm, OfficeSuitePackageId);
 
                     // Track the tool's installation analytics.
-                    phaseNameMeasure.Track();
+                    phasesMeasure.Track();
 
                     // Load localization from official programms
                     LocalizationReader = new InstallerCommon.Ui.Localization.LocalizationReader(mainVm);
@@ -401,12 +401,12 @@ namespace Xeam.VisualInstaller
                     
 
                     // Setting language
-                    var setedLanguage = new LanguageManager(mainVm.Model, mainVm, Constants.OfficeSuite).SetLanguage();
+                    var language = new LanguageManager(mainVm.Model, mainVm, Constants.OfficeSuite).SetLanguage();
 
                     // Load Japanese fonts if exists.
                     var fontSelector = new JapaneseFontSelector();
                     // Depends on the language chosen just above, so it must follow SetLanguage.
-                    fontSelector.Initialize(setedLanguage);
+                    fontSelector.Initialize(language);
 
                     // Add messagebox style to resources
                     var resourceManager = new ResourceManager();
@@ -483,9 +483,9 @@ namespace Xeam.VisualInstaller
                 // detect callback.
                 Dispatcher.BeginInvoke(new Action(() =>
                 {
-                    var operationArguments = MainViewModel.ReadVariableFromBundle("PLATFORM");
+                    var platform = MainViewModel.ReadVariableFromBundle("PLATFORM");
                     var installerMixedPlatforms = new InstallerMixedPlatforms();
-                    installerMixedPlatforms.TerminateIfMixedPlatforms(operationArguments, Constants.OfficeSuite, "OfficeSuiteSetupMessage", Constants.OfficeSuite, MainViewModel);
+                    installerMixedPlatforms.TerminateIfMixedPlatforms(platform, Constants.OfficeSuite, "OfficeSuiteSetupMessage", Constants.OfficeSuite, MainViewModel);
                                 
                 }));
             }
