@@ -16,7 +16,7 @@ namespace InstallerCommon.Ui
             {
                 // The warning follows the installed platform: x86 shows the X32 warning and any
                 // other value shows the X64 warning.
-                if (installedAppPlatform == "x86")
+                if (installedAppPlatform == CommonConstants.X86Platform)
                 {
                     InstallerTerminator.ShowMessageAndTerminate(mainVm, installedAppName, "X32WarningMessage", installerName);
                 }
@@ -32,7 +32,7 @@ namespace InstallerCommon.Ui
             var platformTypeReader = new PlatformTypeRegistryReader(productName);
             var installedAppPlatform = platformTypeReader.GetPlatformType();
             // A null or blank platform from the registry is treated as x86.
-            installedAppPlatform = string.IsNullOrWhiteSpace(installedAppPlatform) ? "x86" : installedAppPlatform;
+            installedAppPlatform = string.IsNullOrWhiteSpace(installedAppPlatform) ? CommonConstants.X86Platform : installedAppPlatform;
             return installedAppPlatform;
         }
     }

@@ -184,7 +184,7 @@ namespace OfficeSuiteSetupApp.Ui
 
       // The value is stored under the "OfficeSuite" key. A reader using a different key would not
       // find it.
-      InstallerCommon.Ui.Localization.LanguageRegistryStore storage = new InstallerCommon.Ui.Localization.LanguageRegistryStore("OfficeSuite");
+      InstallerCommon.Ui.Localization.LanguageRegistryStore storage = new InstallerCommon.Ui.Localization.LanguageRegistryStore(Constants.OfficeSuite);
       storage.WriteLanguageToRegistry(language);
     }
   }

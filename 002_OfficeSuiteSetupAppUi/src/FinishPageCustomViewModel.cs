@@ -105,7 +105,7 @@ namespace OfficeSuiteSetupApp.Ui
 
         private string GetInstallerLanguage()
         {
-            var languageStore = new LanguageRegistryStore("OfficeSuite");
+            var languageStore = new LanguageRegistryStore(Constants.OfficeSuite);
             if (languageStore.TryReadLanguage(out var savedLanguageCode))
             {
                 return savedLanguageCode;

@@ -98,7 +98,7 @@ namespace InstallerCommon.Ui.ViewModels
         { 
             try
             {
-                if (this.process.ProcessName == "MobiDrive")
+                if (this.process.ProcessName == DriveProcess.Name)
                 {
                     AppStopper.StopDrive();
                 }

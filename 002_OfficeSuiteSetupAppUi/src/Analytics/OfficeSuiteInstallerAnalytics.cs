@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using InstallerCommon.Ui;
 using InstallerCommon.Ui.Analytics;
 using Xeam.VisualInstaller.Status;
 
@@ -9,17 +10,17 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
     {
         public static void TrackClickOnModuleIcons()
         {
-            MSAnalytics.TrackEvent("ClickOnModuleIcons");
+            MSAnalytics.TrackEvent(MSAnalytics.ACTION_CLICK_ON_MODULE_ICONS);
         }
 
         public override void TrackPermileReceivedFromWeb()
         {
-            MSAnalytics.TrackEvent("PermileReceivedFromWeb");
+            MSAnalytics.TrackEvent(MSAnalytics.ACTION_PERMILE_RECEIVED);
         }
 
         public override void TrackPermileGenerated()
         {
-            MSAnalytics.TrackEvent("PermileGenerated");
+            MSAnalytics.TrackEvent(MSAnalytics.ACTION_PERMILE_GENERATED);
         }
 
         /// <summary>
@@ -30,26 +31,26 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
         {
             if (Environment.Is64BitOperatingSystem)
             {
-                if (platform == "x64")
+                if (platform == CommonConstants.X64Platform)
                 {
-                    MSAnalytics.TrackEvent("Install 64bit OfficeSuite", "64bit Operating System");
+                    MSAnalytics.TrackEvent(MSAnalytics.ACTION_OFFICESUITE_INSTALL_64_BIT, MSAnalytics.CATEGORY_64_BIT_OPERATING_SYSTEM);
                 }
-                else if (platform == "x86")
+                else if (platform == CommonConstants.X86Platform)
                 {
-                    MSAnalytics.TrackEvent("Install 32bit OfficeSuite", "64bit Operating System");
+                    MSAnalytics.TrackEvent(MSAnalytics.ACTION_OFFICESUITE_INSTALL_32_BIT, MSAnalytics.CATEGORY_64_BIT_OPERATING_SYSTEM);
                 }
             }
             else
             {
-                MSAnalytics.TrackEvent("Install 32bit OfficeSuite", "32bit Operating System");
+                MSAnalytics.TrackEvent(MSAnalytics.ACTION_OFFICESUITE_INSTALL_32_BIT, MSAnalytics.CATEGORY_32_BIT_OPERATING_SYSTEM);
             }
         }
 
         public static void TrackModuleStartFromShortcut(string moduleName)
         {
             MSAnalytics.TrackEvent(
-                "ModuleStartedFromShortcut",
-                "AppInstaller",
+                MSAnalytics.ACTION_MODULE_STARTED_FROM_SHORTCUT,
+                MSAnalytics.CATEGORY_APP_INSTALLER,
                 new Dictionary<Dimension, string>
                 {
                     { Dimension.MODULE, moduleName }
@@ -63,12 +64,12 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
         /// </summary>
         public static void TrackInstallerLanguageChange(string language)
         {
-            MSAnalytics.TrackEvent("ChangeLanguage");
+            MSAnalytics.TrackEvent(MSAnalytics.ACTION_CHANGE_LANGUAGE);
         }
 
         public static void TrackClickOnSettingsIcon()
         {
-            MSAnalytics.TrackEvent("ClickOnSettings");
+            MSAnalytics.TrackEvent(MSAnalytics.ACTION_CLICK_ON_SETTINGS_ICON);
         }
 
         public static void TrackInstallOfficeSuiteOverPdf()
@@ -83,17 +84,17 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
 
         public static void TrackDownloadButtonClicked()
         {
-            MSAnalytics.TrackEvent("DownloadButtonClicked");
+            MSAnalytics.TrackEvent(MSAnalytics.ACTION_DOWNLOAD_BUTTON_CLICKED);
         }
 
         public static void TrackInstallationFinish()
         {
-            MSAnalytics.TrackEvent("InstallationFinishedSuccessfully");
+            MSAnalytics.TrackEvent(MSAnalytics.ACTION_INSTALLATION_FINISHED);
         }
 
         public static void TrackInstallationStart()
         {
-            MSAnalytics.TrackEvent("StartInstallation");
+            MSAnalytics.TrackEvent(MSAnalytics.ACTION_INSTALLATION_START);
         }
 
         public static void TrackInstallationCancel(InstallationMode installationMode)
@@ -108,8 +109,8 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
         public static void TrackInstallationFailed(string errorCode)
         {
             MSAnalytics.TrackEvent(
-                "InstallationFailed",
-                "AppInstaller",
+                MSAnalytics.ACTION_INSTALLATION_FAILED,
+                MSAnalytics.CATEGORY_APP_INSTALLER,
                 new Dictionary<Dimension, string>
                 {
                     { Dimension.ERROR_CODE, errorCode }
@@ -119,7 +120,7 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
 
         public static void TrackRepairFinish()
         {
-            MSAnalytics.TrackEvent("RepairFinished");
+            MSAnalytics.TrackEvent(MSAnalytics.ACTION_REPAIR_FINISHED);
         }
 
         /// <summary>
@@ -128,8 +129,8 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
         public static void TrackUninstallationFinish(int lifetimeInDays)
         {
             MSAnalytics.TrackEvent(
-                "UninstallFinished",
-                "AppInstaller",
+                MSAnalytics.ACTION_UNINSTALL_FINISHED,
+                MSAnalytics.CATEGORY_APP_INSTALLER,
                 new Dictionary<Dimension, string>
                 {
                     {Dimension.NUM_DAYS, lifetimeInDays.ToString()}
@@ -140,7 +141,7 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
         public static void TrackDesktopShortcutsUnchecked()
         {
             // The event name ends with a trailing space, and it is sent exactly as written.
-            MSAnalytics.TrackEvent("CreateDesktopShortcutsUnchecked ");
+            MSAnalytics.TrackEvent(MSAnalytics.ACTION_DESKTOP_SHORTCUTS_UNCHECKED);
         }
 
         /// <summary>
@@ -158,17 +159,17 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
         /// </summary>
         public static void TrackWebInstallationStart()
         {
-            MSAnalytics.TrackWebEvent("start", "app.install", GetWindowsInfoLabel());
+            MSAnalytics.TrackWebEvent(MSAnalytics.ACTION_START, MSAnalytics.CATEGORY_APP_INSTALL, GetWindowsInfoLabel());
         }
 
         public static void TrackWebInstallationCancel()
         {
-            MSAnalytics.TrackWebEvent("canceled", "app.install", GetWindowsInfoLabel());
+            MSAnalytics.TrackWebEvent(MSAnalytics.ACTION_CANCELED, MSAnalytics.CATEGORY_APP_INSTALL, GetWindowsInfoLabel());
         }
 
         public static void TrackWebInstallationFinish()
         {
-            MSAnalytics.TrackWebEvent("successful", "app.install", GetWindowsInfoLabel());
+            MSAnalytics.TrackWebEvent(MSAnalytics.ACTION_SUCCESSFUL, MSAnalytics.CATEGORY_APP_INSTALL, GetWindowsInfoLabel());
         }
 
         /// <summary>
@@ -180,11 +181,11 @@ namespace OfficeSuiteSetupApp.Ui.Analytics
             switch (installationMode)
             {
                 case InstallationMode.Uninstall:
-                    return "UninstallCanceled";
+                    return MSAnalytics.ACTION_UNINSTALL_CANCELED;
                 case InstallationMode.Repair:
-                    return "RepairCanceled";
+                    return MSAnalytics.ACTION_REPAIR_CANCELED;
                 default:
-                    return "InstallationCanceled";
+                    return MSAnalytics.ACTION_INSTALLATION_CANCEL;
             }
         }
     }
