@@ -12,12 +12,12 @@ namespace InstallerCommon.Ui
 
 		// Pdf Editor
 		public const string PdfExtraProductName = "PDFExtra";
-		/// <summary>
-		/// The web data URLs take the installation id as format argument {0}.
-		/// </summary>
 		public static string PdfEditorExeName = "PDFExtra.exe";
 
 		// Web Data
+		/// <summary>
+		/// The web data URLs take the installation id as format argument {0}.
+		/// </summary>
 		public static string OfficeSuiteWebDataProdUrl = "https://webdata.example/api/installator-data?iid={0}";
         public static string OfficeSuiteWebDataTestUrl = "https://webdata-test.example/api/installator-data?iid={0}";
 

@@ -44,7 +44,7 @@ namespace InstallerCommon.Ui
         private InstallerUrls GetDefaultUrls(string language)
         {
             var result = new InstallerUrls();
-            result.AccountDashboard = string.Format($"https://accounts.example/{language}");
+            result.AccountDashboard = $"https://accounts.example/{language}";
             return result;
         }
     }

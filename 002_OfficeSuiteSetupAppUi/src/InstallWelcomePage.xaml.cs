@@ -74,9 +74,7 @@ namespace OfficeSuiteSetupApp.Ui
     /// </summary>
     public InstallWelcomePage()
     {
-      {      
       InitializeComponent();
-      }
     }
 
     /// <summary>
@@ -85,8 +83,6 @@ namespace OfficeSuiteSetupApp.Ui
     /// <param name="mainViewModel"></param>
     public void Initialize(MainWindowViewModel mainViewModel)
     {
-      {
-        
       // The guard keeps Initialize repeatable. A second call reuses the view model and does not
       // subscribe the handlers twice or replace OptionsPageInit.
       if (_model == null)
@@ -99,7 +95,6 @@ namespace OfficeSuiteSetupApp.Ui
         OptionsPageInit = new OptionsPageViewModel(mainViewModel);
       }
       DataContext = _model;
-      }
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace OfficeSuiteSetupApp.Ui
     public class MobiDriveInstallPath
     {
         /// <summary>
-        /// Reyestry path.
+        /// Registry path.
         /// </summary>
         private static readonly string RegistryPath = @"Software\Quarefen\MobiDrive";
 
@@ -21,7 +21,7 @@ namespace OfficeSuiteSetupApp.Ui
         /// <summary>
         /// Gets the install path.
         /// </summary>
-        /// <{returns}>Return the install path.</{returns}>
+        /// <returns>Return the install path.</returns>
         public static string Get(Xeam.VisualInstaller.Utilities.Logger logger)
         {
             // The 64-bit registry view is tried first, and the 32-bit view only if that read

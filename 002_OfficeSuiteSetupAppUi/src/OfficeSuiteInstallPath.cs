@@ -9,7 +9,7 @@ namespace OfficeSuiteSetupApp.Ui
     public class OfficeSuiteInstallPath
     {
         /// <summary>
-        /// Reyestry path.
+        /// Registry path.
         /// </summary>
         private static readonly string RegistryPath = @"Software\Quarefen\OfficeSuite";
 
@@ -21,7 +21,7 @@ namespace OfficeSuiteSetupApp.Ui
         /// <summary>
         /// Gets the install path.
         /// </summary>
-        /// <{returns}>Return the install path.</{returns}>
+        /// <returns>Return the install path.</returns>
         public static string Get()
         {
             // This reads HKLM using the 64-bit view first, then the 32-bit view, and passes no

@@ -16,7 +16,7 @@ namespace OfficeSuiteSetupApp.Ui
         private const string RegistryName = "MigrateFromOldOS";
 
         /// <summary>
-        /// Reyestry path.
+        /// Registry path.
         /// </summary>
         private static readonly string RegistryPath = @"Software\Quarefen\OfficeSuite";
 

@@ -408,7 +408,7 @@ namespace OfficeSuiteSetupApp.Ui
                 return string.Empty;
             }
             double sizeMB = size / 1024d / 1024d;
-            var output = (string.Format(MainWindowViewModel.LocalizationReader.GetString("General_MB"), sizeMB));
+            var output = string.Format(MainWindowViewModel.LocalizationReader.GetString("General_MB"), sizeMB);
 
             if (sizeMB > 1024)
             {

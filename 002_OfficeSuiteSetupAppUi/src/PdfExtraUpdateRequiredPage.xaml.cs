@@ -80,7 +80,7 @@ namespace OfficeSuiteSetupApp.Ui
         {
             if (new OldPdfExtraDetector().Detect())
             {
-                var mainWindow = (viewModel.MainWindowViewModel.MainWindow as MainWindow);
+                var mainWindow = viewModel.MainWindowViewModel.MainWindow as MainWindow;
                 mainWindow.GoToState("Maintenance", false);
                 MainWindow.NavigatedFrom = InstallatorPage.PdfExtraUpdateRequiredPage;
                 return true;

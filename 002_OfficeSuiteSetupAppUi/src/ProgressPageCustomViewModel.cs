@@ -44,7 +44,6 @@ namespace OfficeSuiteSetupApp.Ui
 			// Captured before the override: non-Remove modes keep the base title, while the
 			// subtitle is always replaced.
 			string title = this.Title;
-			string subtitle = this.Subtitle;
 
 			this.Title = this.InstallationMode == Xeam.VisualInstaller.Status.InstallationMode.Remove ? LocalizationReader.GetString("ProgressPage_UninstallTitle") : title;
 			this.Subtitle = this.InstallationMode == Xeam.VisualInstaller.Status.InstallationMode.Remove ? LocalizationReader.GetString("ProgressPage_SubtitleUninstalling") : LocalizationReader.GetString("ProgressPage_FourModules");

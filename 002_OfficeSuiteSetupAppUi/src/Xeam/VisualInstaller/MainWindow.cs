@@ -79,7 +79,7 @@ namespace Xeam.VisualInstaller
         public DateTime InstallDateTime { get; private set; }
         /// <summary>
         /// Static so a page can record where navigation came from without holding the window;
-        /// FinishErrorPage sets it.
+        /// each page sets it as it is shown.
         /// </summary>
         public static InstallerCommon.Ui.Enums.InstallatorPage NavigatedFrom { get; internal set; }
         /// <summary>
